@@ -29,6 +29,7 @@ public class APIManager : MonoBehaviour
         {
             instance = this;
             DontDestroyOnLoad(this.gameObject);
+            Init();
         }
 
         Advertisement.Initialize("YOUR_ADS_GAME_ID");

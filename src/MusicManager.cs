@@ -49,12 +49,12 @@ public class MusicManager : MonoBehaviour {
         // here there is a connection between save manager and this because there is 1 game throughout project, 
         // so if it was music then next loaded scene would continue to play
 
-        this.isMusicOn = SaveManager.instance.isMusicOn;
-
-        if (!isMusicOn)
+        if (!SaveManager.instance.isMusicOn)
         {
             StopMusic();
         }
+
+        this.isMusicOn = SaveManager.instance.isMusicOn;
     }
     /// <summary>
     /// We can simply use this to get the current number of points by using their current score, the more the bigger number

@@ -146,6 +146,11 @@ public class PlayerMovement : MonoBehaviour {
                 SnapToPlatform(currentPlatform);
             }
         }
+        else
+        {
+            // Standing between hops: ride along with a moving platform.
+            CheckForMovingPlatform();
+        }
     }       //more static function literaly similar to lerp
 
 
