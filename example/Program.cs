@@ -82,7 +82,7 @@ public static class Game
     {
         var target = GameObject.Find(name);
         if (target == null) Console.WriteLine(name + " is not on the screen");
-        else if (target.GetComponent<Toggle>() != null) target.GetComponent<Toggle>().isOn = !target.GetComponent<Toggle>().isOn;
+        else if (target.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = !toggle.isOn;
         else target.GetComponent<Button>().onClick.Invoke();
     }
 
@@ -145,18 +145,14 @@ public static class Game
         camera.transform.position = follow.offset;
 
         new GameObject("Score") { tag = "Score" }.AddComponent<Text>().text = "Score:0";
-        var buttons = new GameObject("ButtonManager").AddComponent<ButtonManager>();
-        MakeButton("Menu").onClick.AddListener(buttons.OnMenuButtonPress);
+        var menu = MakeButton("Menu");
         var deathScreen = MakeButton("DeathScreen");
-        deathScreen.onClick.AddListener(buttons.OnRestartButton);
         deathScreen.gameObject.AddComponent<Text>();
         deathScreen.gameObject.SetActive(false);
         var adScreen = new GameObject("AdScreen");
         adScreen.SetActive(false);
         var noAds = MakeButton("NoAds");
-        noAds.onClick.AddListener(buttons.BuyNoAds);
-        buttons.noadsButton = noAds.gameObject;
-        MakeButton("Leaderboard").onClick.AddListener(buttons.ShowLeaderboard);
+        var leaderboard = MakeButton("Leaderboard");
 
         var toggleObject = new GameObject("MusicToggle");
         var toggle = toggleObject.AddComponent<Toggle>();
@@ -164,6 +160,13 @@ public static class Game
         var sprite = toggleObject.AddComponent<MusicToggleSprite>();
         sprite.musicOnSprite = musicOn;
         sprite.musicOffSprite = musicOff;
+
+        var buttons = new GameObject("ButtonManager").AddComponent<ButtonManager>();
+        buttons.noadsButton = noAds.gameObject;
+        menu.onClick.AddListener(buttons.OnMenuButtonPress);
+        deathScreen.onClick.AddListener(buttons.OnRestartButton);
+        noAds.onClick.AddListener(buttons.BuyNoAds);
+        leaderboard.onClick.AddListener(buttons.ShowLeaderboard);
         toggle.onValueChanged.AddListener(sprite.OnToggleChange);
         toggle.onValueChanged.AddListener(buttons.MusicToggle);
 

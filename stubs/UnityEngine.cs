@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            var component = new T { gameObject = this, name = name };
+            var component = new T { gameObject = this };
             components.Add(component);
             Engine.components.Add(component);
             return component;
@@ -96,8 +96,8 @@ namespace UnityEngine
             return method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : args, null);
         }
 
-        public void StartCoroutine(string methodName) => Engine.Run(this, (IEnumerator)Send(methodName));
-        public void Invoke(string methodName, float time) => Engine.Run(this, Later(methodName, time));
+        public void StartCoroutine(string methodName) => Engine.StartRoutine(this, (IEnumerator)Send(methodName));
+        public void Invoke(string methodName, float time) => Engine.StartRoutine(this, Later(methodName, time));
 
         IEnumerator Later(string methodName, float time)
         {
@@ -393,7 +393,7 @@ namespace UnityEngine
 
         // A coroutine runs at once to its first yield, then on after null or WaitForEndOfFrame (next
         // frame) or WaitForSeconds (game time); it goes on when its script is disabled.
-        internal static void Run(MonoBehaviour owner, IEnumerator steps)
+        internal static void StartRoutine(MonoBehaviour owner, IEnumerator steps)
         {
             var routine = new Routine { owner = owner, steps = steps };
             if (Advance(routine)) routines.Add(routine);
