@@ -95,7 +95,7 @@ public static class Game
             GameObject.FindWithTag("Score").GetComponent<Text>().text,
             player.GetComponent<Renderer>().enabled ? "player " + player.position + $" facing {player.rotation.eulerAngles.y:0.#}" : "player gone",
             "camera " + Camera.main.transform.position,
-            GameObject.Find("DeathScreen") != null ? "death screen " + GameObject.Find("DeathScreen").GetComponent<Text>().text : null,
+            GameObject.Find("DeathScreen") is GameObject death ? "death screen " + death.GetComponent<Text>().text : null,
             GameObject.Find("AdScreen") != null ? "ad notice" : null,
             Advertisement.isShowing ? "ad playing" : null,
             "sound: " + string.Join(" ", SoundManager.Playing.Select(a => a.clip.name).DefaultIfEmpty("none")),

@@ -366,6 +366,13 @@ namespace UnityEngine
             }
         }
 
+        // Both sides of a contact hear of it: a trigger message gets the other collider, a collision one a Collision.
+        static void NotifyBoth(Collider a, Collider b, string message, bool trigger)
+        {
+            Notify(a, message, trigger ? b : new Collision { transform = b.transform });
+            Notify(b, message, trigger ? a : new Collision { transform = a.transform });
+        }
+
         static void FindContacts()
         {
             var colliders = components.OfType<Collider>().Where(c => !c.destroyed && c.enabled && c.gameObject.activeSelf).ToList();
@@ -380,13 +387,11 @@ namespace UnityEngine
             foreach (var (a, b) in now.Except(contacts))
             {
                 bool trigger = a.isTrigger || b.isTrigger;
-                Notify(a, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : new Collision { transform = b.transform });
-                Notify(b, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? a : new Collision { transform = a.transform });
+                NotifyBoth(a, b, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger);
             }
             foreach (var (a, b) in contacts.Except(now).Where(p => !p.Item1.isTrigger && !p.Item2.isTrigger))
             {
-                Notify(a, "OnCollisionExit", new Collision { transform = b.transform });
-                Notify(b, "OnCollisionExit", new Collision { transform = a.transform });
+                NotifyBoth(a, b, "OnCollisionExit", false);
             }
             contacts = now;
         }

@@ -14,6 +14,12 @@ public class GameTests
     public GameTests()
     {
         File.Delete(PlayerPrefs.path);
+        NextRun();
+    }
+
+    // A new run of the game: a fresh world that reads what the last one saved.
+    static void NextRun()
+    {
         Engine.NewWorld();
         Game.Start();
     }
@@ -28,6 +34,9 @@ public class GameTests
 
     // From the first platform, a hop left lands on no platform.
     static void Die() => Play("menu", "tap 100", "wait 1");
+
+    // Two hops reach the crystal; a hop left from there lands on no platform.
+    static void DieWithScore1() => Play("menu", "tap 540", "tap 540", "tap 100", "wait 1");
 
     [Fact]
     public void TheSceneStartsWithTheMenu_AndItsButtonStartsPlay()
@@ -99,13 +108,13 @@ public class GameTests
     [Fact]
     public void RestartBringsTheMenuBack_AndTheBestScoreLastsBetweenRuns()
     {
-        Play("menu", "tap 540", "tap 540", "tap 100", "wait 1", "restart");
+        DieWithScore1();
+        Play("restart");
         Assert.StartsWith("menu | Score:0 | player (0, 0, 0)", Screen);
         Assert.Equal(0, GameManager.instance.scorePoints);
         Assert.Equal(1, GameManager.instance.highScore);
 
-        Engine.NewWorld();
-        Game.Start();
+        NextRun();
         Die();
         Assert.Contains("death screen Score:0 |", Screen);
         Assert.Equal(1, SaveManager.instance.highscore);
@@ -118,8 +127,7 @@ public class GameTests
         Assert.Contains("Score:1!", Screen);
         Assert.Contains("sound: none | toggle MusicOff", Screen);
 
-        Engine.NewWorld();
-        Game.Start();
+        NextRun();
         Play("menu");
         Assert.Contains("sound: none | toggle MusicOff", Screen);
         Play("music");
@@ -175,7 +183,7 @@ public class GameTests
     [Fact]
     public void TheLeaderboardShowsTheReportedScores()
     {
-        Play("menu", "tap 540", "tap 540", "tap 100", "wait 1");
+        DieWithScore1();
         var output = new StringWriter();
         Console.SetOut(output);
         Play("leaderboard");
