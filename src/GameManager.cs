@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviour
     //Player
     public int scorePoints;
     public int highScore;
+    bool isNewHighScore;
 
     public bool levelStarted;
     public GameObject player;
@@ -74,7 +75,8 @@ public class GameManager : MonoBehaviour
         MusicManager.instance.StopMusic();
         APIManager.instance.AddDeath();
 
-        if (scorePoints > highScore)
+        isNewHighScore = scorePoints > highScore;
+        if (isNewHighScore)
         {
             highScore = scorePoints;
         }
@@ -117,9 +119,8 @@ public class GameManager : MonoBehaviour
     public void ShowDeathScreen()
     {
         deathText.GetComponent<Text>().text = "Score:" + scorePoints;
-        // Uses >= because EndGame already copied a new best into highScore, so a record run
-        // compares equal.
-        if (scorePoints >= highScore)
+        // EndGame already copied a new best into highScore, so it notes whether this run beat it.
+        if (isNewHighScore)
         {
             deathText.GetComponent<Text>().text += "!"; //if better than highscore, highlight ;D
         }

@@ -48,6 +48,12 @@ public class InputManager : MonoBehaviour
         LeanTouch.OnFingerSwipe += OnFingerSwipe;
     }
 
+    protected virtual void OnDisable()
+    {
+        LeanTouch.OnFingerTap -= OnFingerTap;
+        LeanTouch.OnFingerSwipe -= OnFingerSwipe;
+    }
+
     void NewInput()
     {
         if (canGetInput)

@@ -17,6 +17,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
+            // As in Unity, a running script hears OnDisable as it goes.
+            (obj as GameObject)?.components.OfType<MonoBehaviour>().Where(Engine.Runs).ToList().ForEach(b => b.Send("OnDisable"));
             (obj as GameObject)?.components.ForEach(c => c.destroyed = true);
             obj.destroyed = true;
         }
@@ -343,13 +345,13 @@ namespace UnityEngine
             {
                 if (!script.gameObject.activeSelf) continue;
                 script.Send("Awake");
-                if (script.enabled) script.Send("OnEnable");
+                if (script.enabled && !script.destroyed) script.Send("OnEnable");
             }
         }
 
         internal static IEnumerable<GameObject> Live() => objects.Where(o => !o.destroyed && o.activeSelf);
 
-        static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeSelf;
+        internal static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeSelf;
 
         static bool Touching(Collider a, Collider b)
         {

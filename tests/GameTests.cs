@@ -94,7 +94,7 @@ public class GameTests
         Assert.NotEqual(new Vector3(-2, 0, 0), Player.position);
         Assert.DoesNotContain("death screen", Screen);
         Play("wait 1");
-        Assert.Contains("death screen Score:0! | sound: none", Screen);
+        Assert.Contains("death screen Score:0 | sound: none", Screen);
         Assert.Equal(1, APIManager.instance.deathCounter);
     }
 
@@ -102,7 +102,7 @@ public class GameTests
     public void AnEnemyKills()
     {
         Play("menu", "tap 540", "tap 900", "wait 1");
-        Assert.Contains("death screen Score:0!", Screen);
+        Assert.Contains("death screen Score:0 |", Screen);
     }
 
     [Fact]
