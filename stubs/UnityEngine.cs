@@ -345,7 +345,7 @@ namespace UnityEngine
             {
                 if (!script.gameObject.activeSelf) continue;
                 script.Send("Awake");
-                if (script.enabled && !script.destroyed) script.Send("OnEnable");
+                if (Runs(script)) script.Send("OnEnable");
             }
         }
 
