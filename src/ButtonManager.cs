@@ -14,9 +14,9 @@ public class ButtonManager : MonoBehaviour
        
     }
 
-    public void MusicToggle(bool foo)
+    public void MusicToggle(bool isOn)
     {
-        SaveManager.instance.UpdateMusic(foo);
+        SaveManager.instance.UpdateMusic(isOn);
         MusicManager.instance.UpdateMusic();
     }
 

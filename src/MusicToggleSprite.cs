@@ -20,10 +20,10 @@ public class MusicToggleSprite : MonoBehaviour {
         OnToggleChange(GetComponent<Toggle>().isOn);   // pass through to next method
     }
 
-    public void OnToggleChange(bool foo)
+    public void OnToggleChange(bool isOn)
     {
         
-            img.sprite = foo ? musicOnSprite : musicOffSprite;  // args basically, same as If Statement
+            img.sprite = isOn ? musicOnSprite : musicOffSprite;  // args basically, same as If Statement
         
     }
 
