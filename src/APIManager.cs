@@ -76,7 +76,7 @@ public class APIManager : MonoBehaviour
         }
     }
 
-    public bool isADFinished()
+    public bool isADShowing()
     {
         // True while an ad is on screen; false means it has ended or never started.
         return Advertisement.isShowing;

@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
             yield return new WaitForSeconds(1);
             while (true)
             {
-                if (APIManager.instance.isADFinished() == false) break;
+                if (APIManager.instance.isADShowing() == false) break;
                 else yield return new WaitForEndOfFrame();
             }
             adScreen.SetActive(false);
