@@ -22,7 +22,6 @@ public class CameraMovement : MonoBehaviour
         var z = followZ ? offset.z + player.transform.position.z : offset.z;
 
         Vector3 newPosition = new Vector3(x, y, z);
-        Vector3 damp = new Vector3(1, 1, 1);
         // Covers 12.5% of the remaining gap each frame by default: a gap of 8 moves 1. The step is
         // per frame, not per second.
         Vector3 smoothedPosition = Vector3.Lerp(transform.position, newPosition, smoothDump);

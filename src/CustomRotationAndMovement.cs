@@ -109,12 +109,10 @@ public class CustomRotationAndMovement : MonoBehaviour
     /// </summary>
     void OnDrawGizmosSelected()
     {
-        Vector3 fwd = originalPosition;
-
         Gizmos.color = Color.blue;
-        Gizmos.DrawLine(fwd + movement.customMovementVector, fwd - movement.customMovementVector);
-        Gizmos.DrawSphere(fwd + movement.customMovementVector, 0.05f);
-        Gizmos.DrawSphere(fwd - movement.customMovementVector, 0.05f);
+        Gizmos.DrawLine(originalPosition + movement.customMovementVector, originalPosition - movement.customMovementVector);
+        Gizmos.DrawSphere(originalPosition + movement.customMovementVector, 0.05f);
+        Gizmos.DrawSphere(originalPosition - movement.customMovementVector, 0.05f);
     }
 
     void Update()
@@ -141,7 +139,6 @@ public class CustomRotationAndMovement : MonoBehaviour
     /// </summary>
     public Vector3 GetCurrentMovementVector()
     {
-        Vector3 playerVel = originalPosition + movement.customMovementVector * Mathf.Sin(movement.movementSpeed * (Time.time + movement.customStartOffset));
-        return playerVel;
+        return originalPosition + movement.customMovementVector * Mathf.Sin(movement.movementSpeed * (Time.time + movement.customStartOffset));
     }
 }
