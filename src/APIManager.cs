@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SocialPlatforms;
@@ -12,8 +11,6 @@ using GooglePlayGames.BasicApi;
 public class APIManager : MonoBehaviour
 {
     PlayGamesClientConfiguration config;
-
-    static Action<bool> oh;
 
     public int deathCounter;
 
