@@ -83,7 +83,7 @@ public class APIManager : MonoBehaviour
     {
 
         Social.localUser.Authenticate((bool success) => {
-            PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+            PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGSIds.leaderboard_score);
         });
     }
 
@@ -97,7 +97,7 @@ public class APIManager : MonoBehaviour
     {
         Social.localUser.Authenticate((bool success) => {
             // The score is reported inside the sign-in callback whether or not sign-in succeeded.
-            Social.ReportScore(score, "YOUR_LEADERBOARD_ID", (bool scoreSuccess) => {
+            Social.ReportScore(score, GPGSIds.leaderboard_score, (bool scoreSuccess) => {
 
             });
         });
